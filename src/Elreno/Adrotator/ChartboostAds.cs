@@ -1,6 +1,5 @@
 using ChartboostSDK;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Elreno.Adrotator
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using AudienceNetwork;
-using UnityEngine.UI;
 using AudienceNetwork.Utility;
 
 namespace Elreno.Adrotator
