@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 
 namespace Elreno.Adrotator
 {
@@ -32,17 +31,18 @@ namespace Elreno.Adrotator
                 // detached.
                 Vungle.onInitializeEvent += delegate ()
                 {
-                    // Loads both ads on the first initialize event only. A repeated event just
-                    // keeps isReady true.
+                    // Loads both ads on the first initialize event only. isReady is set before
+                    // the requests, which return at once while it is false. A repeated event
+                    // changes nothing.
                     if (!isReady)
                     {
+                        //CHANGE INIT STATUS
+                        isReady = true;
+
                         //REQUEST AD ON INIT
                         RequestInterstitial();
                         RequestVideo();
                     }
-
-                    //CHANGE INIT STATUS
-                    isReady = true;
                 };
 
                 Vungle.adPlayableEvent += delegate (string placementID, bool adPlayable)

@@ -1,0 +1,9 @@
+namespace Elreno.Adrotator
+{
+    //BANNER POSITION ON SCREEN
+    public enum Align
+    {
+        TOP,
+        BOTTOM
+    }
+}
