@@ -22,6 +22,22 @@ public class Leaderboards : MonoBehaviour {
 		}
 	}
 
+	void Start(){
+		SignIn();
+	}
+
+	/// <summary>
+	/// Signs the local user in; on success isInit is set and OnLoggedIn is called.
+	/// </summary>
+	void SignIn(){
+		Social.localUser.Authenticate((bool success) => {
+			if (success) {
+				isInit = true;
+				OnLoggedIn();
+			}
+		});
+	}
+
 	public void OnLoggedIn(){
 		if(ShowLeaderbordsAfterLogin){
 			ShowLeaderbordsAfterLogin = false;
@@ -29,7 +45,16 @@ public class Leaderboards : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// Before sign-in, the leaderboard is shown once OnLoggedIn is called.
+	/// </summary>
 	public void ShowLeaderboards(){
+		if (isInit && Social.localUser.authenticated) {
+			Social.ShowLeaderboardUI();
+		} else {
+			ShowLeaderbordsAfterLogin = true;
+			SignIn();
+		}
 	}
 
 	/// <summary>
