@@ -53,10 +53,6 @@ public class Level : MonoBehaviour
     /// </summary>
     public Jewel GetJewel(int column, int row)
     {
-        if (GetLevelMapCodeAtLocation(column, row) == 0)
-        {
-            return null;
-        }
         foreach (Jewel jewel in Jewels())
         {
             if (jewel.column == column && jewel.row == row)
