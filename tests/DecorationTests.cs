@@ -129,7 +129,7 @@ public class DecorationTests
         Assert.Equal(20, shown.Count(scale => scale > 0));
         Assert.InRange(scene.Sparkle.transform.rotation.eulerAngles.z, 79.9f, 80.1f);
 
-        Engine.RunFrames(400);
-        Assert.InRange(scene.Sparkle.transform.rotation.eulerAngles.z, 159.9f, 160.1f);
+        List<float> again = Record(400, () => renderer.enabled ? scene.Sparkle.transform.localScale.x : 0);
+        Assert.InRange(again.Max(), 0.869f, 0.871f);
     }
 }

@@ -60,13 +60,19 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public class BannerView
     {
+        private readonly string kind;
         private readonly AdPosition position;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public BannerView(string adUnitId, AdSize size, AdPosition position)
+        public BannerView(string adUnitId, AdSize size, AdPosition position) : this("banner", position)
         {
+        }
+
+        protected BannerView(string kind, AdPosition position)
+        {
+            this.kind = kind;
             this.position = position;
         }
 
@@ -77,7 +83,7 @@ namespace GoogleMobileAds.Api
                 OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
                 return;
             }
-            Console.WriteLine("admob: banner shown at " + position);
+            Console.WriteLine("admob: " + kind + " shown at " + position);
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
@@ -90,32 +96,10 @@ namespace GoogleMobileAds.Api
     /// <summary>
     /// Like BannerView: shown as soon as it loads.
     /// </summary>
-    public class NativeExpressAdView
+    public class NativeExpressAdView : BannerView
     {
-        private readonly AdPosition position;
-
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-
-        public NativeExpressAdView(string adUnitId, AdSize size, AdPosition position)
+        public NativeExpressAdView(string adUnitId, AdSize size, AdPosition position) : base("native banner", position)
         {
-            this.position = position;
-        }
-
-        public void LoadAd(AdRequest request)
-        {
-            if (MobileAds.NoFill)
-            {
-                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
-                return;
-            }
-            Console.WriteLine("admob: native banner shown at " + position);
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
-
-        public void Destroy()
-        {
-            // Nothing is drawn, so there is nothing to take down.
         }
     }
 

@@ -61,15 +61,13 @@ namespace UnityEngine
             }
         }
 
-        public GameObject gameObject => this;
-
         public bool activeSelf => active;
 
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        Component AddComponent(Type type)
         {
             Component component = (Component)Activator.CreateInstance(type);
             component.gameObject = this;
@@ -226,7 +224,7 @@ namespace UnityEngine
             new Dictionary<(Type, string), System.Reflection.MethodInfo>();
     }
 
-    public class Coroutine
+    class Coroutine
     {
         internal IEnumerator routine;
         internal bool done;
