@@ -106,9 +106,12 @@ public class AdTests
     public void DisabledNetworksAreSkippedAndAllAtNoFillEndsQuietly()
     {
         Admob.current.isEnabled = false;
+        UnityAds.current.isEnabled = false;
         Engine.RunFrame();
         Assert.Contains("facebook: banner shown", Output.Of(() => scene.Command("ad banner")));
         Assert.Equal("facebook: interstitial shown\n", Output.Of(() => scene.Command("ad interstitial")));
+        Engine.RunFrames(3 * 60);
+        Assert.False(UnityAds.current.IsInterstitialReady()); // never initialised, so never polled
 
         GameScene none = new GameScene();
         foreach (string network in Networks)

@@ -58,7 +58,7 @@ namespace Elreno.Adrotator
         public void Init()
         {
             //STOP IF ALREADY IS INITIALIZED OR IS DISABLED
-            if (isInit || !enabled) return;
+            if (isInit || !isEnabled) return;
 
             if (MyAdRotator.current.TestMode)
             {
