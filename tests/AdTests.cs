@@ -39,6 +39,11 @@ public class AdTests
         Engine.RunFrame();
         Assert.Contains("facebook: banner shown", Output.Of(() => top.Command("ad banner")));
         Assert.Equal("facebook", top.Ads.BannerNetwork);
+
+        // Facebook's banner is removed when admob's takes its place, even after facebook was disabled.
+        FacebookAds.current.SetEnabled(false);
+        top.Command("nofill admob off");
+        Assert.Contains("facebook: banner removed", Output.Of(() => top.Command("ad banner")));
     }
 
     [Fact]

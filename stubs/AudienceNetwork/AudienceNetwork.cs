@@ -1,6 +1,6 @@
 // Stand-in for the Audience Network SDK: ad services are not rebuilt. Every load answers at once
-// through the ad's callbacks (loaded, or failed while AdSettings.NoFill is set) and showing an ad
-// prints one line.
+// through the ad's callbacks (loaded, or failed while AdSettings.NoFill is set); showing an ad, or
+// removing a shown banner, prints one line.
 using System;
 
 namespace AudienceNetwork
@@ -75,6 +75,7 @@ namespace AudienceNetwork
 
         public void Dispose()
         {
+            if (loaded) Console.WriteLine("facebook: banner removed");
             loaded = false;
         }
     }

@@ -127,9 +127,9 @@ namespace Elreno.Adrotator
         // Destroy Facebook banner
         public void DestroyBanner()
         {
-            // Does nothing when disabled or not initialised. A banner created before
-            // SetEnabled(false) stays in place.
-            if ((!IsInit) || (!isEnabled)) return;
+            // Does nothing when not initialised. A banner created before SetEnabled(false) is
+            // removed too.
+            if (!IsInit) return;
 
             if (adView != null)
             {
