@@ -11,6 +11,7 @@ public class MovingLeaf : MonoBehaviour {
 		rect = GetComponent<RectTransform>();
 		_defaultRotation = rect.rotation.eulerAngles;
 		myTransform = transform;
+		_lastPosition = myTransform.position;
 		isMoving = false;
 		StartCoroutine(Animate());
 	}

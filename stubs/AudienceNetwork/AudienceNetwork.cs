@@ -163,6 +163,11 @@ namespace AudienceNetwork
             rewardedVideoAdComplete?.Invoke();
             rewardedVideoAdDidClose?.Invoke();
         }
+
+        public void Dispose()
+        {
+            loaded = false;
+        }
     }
 }
 

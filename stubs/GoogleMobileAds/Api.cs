@@ -138,6 +138,11 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Console.WriteLine("admob: interstitial shown");
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+        }
     }
 
     /// <summary>

@@ -219,7 +219,8 @@ namespace Elreno.Adrotator
             // replaced.
             if (this.IsInterstitialReady()) return;
 
-            //REQUEST INTERSTITIAL
+            //REQUEST INTERSTITIAL, RELEASING THE EARLIER ONE
+            if (interstitial != null) interstitial.Destroy();
             interstitial = new InterstitialAd(interstitialId);
 
             //ADD LISTENERS

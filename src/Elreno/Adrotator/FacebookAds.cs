@@ -107,8 +107,8 @@ namespace Elreno.Adrotator
 
             adView.AdViewDidFailWithError = delegate (string error)
             {
-                // The reference is dropped without Dispose, so DestroyBanner has nothing to
-                // dispose after a failure.
+                // The failed view is disposed here, as DestroyBanner has nothing left to dispose.
+                adView.Dispose();
                 adView = null;
                 MyAdRotator.current.OnAdEvent("facebook-no");
             };
@@ -147,19 +147,20 @@ namespace Elreno.Adrotator
             //STOP IF FACEBOOK IS NOT READY
             if (IsInit)
             {
-                // A new ad object replaces the earlier one on each request, so only the newest
-                // one's callbacks matter for the shown ad.
-                interstitialAd = new InterstitialAd("YOUR_FACEBOOK_INTERSTITIAL_PLACEMENT_ID");
+                // A new ad object replaces the earlier one on each request. Only the newest one's
+                // callbacks count, as it is the one shown.
+                InterstitialAd ad = interstitialAd = new InterstitialAd("YOUR_FACEBOOK_INTERSTITIAL_PLACEMENT_ID");
 
                 interstitialAd.Register(this.gameObject);
 
                 interstitialAd.InterstitialAdDidLoad = delegate ()
                 {
-                    isInterstitialReady = true;
+                    if (ad == interstitialAd) isInterstitialReady = true;
                 };
 
                 interstitialAd.InterstitialAdDidFailWithError = delegate (string error)
                 {
+                    if (ad != interstitialAd) return;
                     isInterstitialReady = false;
                     MyAdRotator.current.OnAdEvent("facebook-interstitial-no");
                 };
@@ -209,18 +210,21 @@ namespace Elreno.Adrotator
             //STOP IF FACEBOOK IS NOT READY
             if ((IsInit) && EnabledVideo)
             {
-                rewardedVideoAd = new RewardedVideoAd("YOUR_FACEBOOK_VIDEO_PLACEMENT_ID");
+                // The earlier video is released, and only the newest one's callbacks count.
+                if (rewardedVideoAd != null) rewardedVideoAd.Dispose();
+                RewardedVideoAd ad = rewardedVideoAd = new RewardedVideoAd("YOUR_FACEBOOK_VIDEO_PLACEMENT_ID");
                 rewardedVideoAd.Register(this.gameObject);
 
 
                 // Handlers are attached before LoadAd, so no load or fail event is missed.
                 rewardedVideoAd.RewardedVideoAdDidLoad = delegate ()
                 {
-                    isRewardVideoReady = true;
+                    if (ad == rewardedVideoAd) isRewardVideoReady = true;
                 };
 
                 rewardedVideoAd.RewardedVideoAdDidFailWithError = delegate (string error)
                 {
+                    if (ad != rewardedVideoAd) return;
                     isRewardVideoReady = false;
                     MyAdRotator.current.OnAdEvent("facebook-video-no");
                 };
