@@ -47,14 +47,14 @@ public class MovingLeaf : MonoBehaviour {
 			float _target = _defaultRotation.z + 12;
 			float _start = rect.rotation.eulerAngles.z;
 			for (int i = 1; i < 10; i++) {
-				float _new = Mathf.Lerp (_start, _target, (float)i / 10f);
+				float _new = Mathf.Lerp (_start, _target, i / 10f);
 				Vector3 _newrot = _defaultRotation;
 				_newrot.z = _new;
 				rect.rotation = Quaternion.Euler (_newrot);
 				yield return null;
 			}
 			for (int i = 0; i < 30; i++) {
-				float _new = Mathf.SmoothStep (_target, _defaultRotation.z, (float)i / 30f);
+				float _new = Mathf.SmoothStep (_target, _defaultRotation.z, i / 30f);
 				Vector3 _newrot = _defaultRotation;
 				_newrot.z = _new;
 				rect.rotation = Quaternion.Euler (_newrot);
@@ -64,14 +64,14 @@ public class MovingLeaf : MonoBehaviour {
 			_target = _defaultRotation.z + 8;
 
 			for (int i = 0; i < 50; i++) {
-				float _new = Mathf.SmoothStep (_defaultRotation.z, _target, (float)i / 50f);
+				float _new = Mathf.SmoothStep (_defaultRotation.z, _target, i / 50f);
 				Vector3 _newrot = _defaultRotation;
 				_newrot.z = _new;
 				rect.rotation = Quaternion.Euler (_newrot);
 				yield return null;
 			}	
 			for (int i = 0; i < 80; i++) {
-				float _new = Mathf.SmoothStep (_target, _defaultRotation.z, (float)i / 80f);
+				float _new = Mathf.SmoothStep (_target, _defaultRotation.z, i / 80f);
 				Vector3 _newrot = _defaultRotation;
 				_newrot.z = _new;
 				rect.rotation = Quaternion.Euler (_newrot);
@@ -94,14 +94,14 @@ public class MovingLeaf : MonoBehaviour {
 			float _target = _defaultRotation.z + Random.Range (2f, 7f);
 			float _start = rect.rotation.eulerAngles.z;
 			for (int i = 0; i < 100; i++) {
-				float _new = Mathf.SmoothStep (_start, _target, (float)i / 100f);
+				float _new = Mathf.SmoothStep (_start, _target, i / 100f);
 				Vector3 _newrot = _defaultRotation;
 				_newrot.z = _new;
 				rect.rotation = Quaternion.Euler (_newrot);
 				yield return null;
 			}
 			for (int i = 0; i < 100; i++) {
-				float _new = Mathf.SmoothStep (_target, _start, (float)i / 100f);
+				float _new = Mathf.SmoothStep (_target, _start, i / 100f);
 				Vector3 _newrot = _defaultRotation;
 				_newrot.z = _new;
 				rect.rotation = Quaternion.Euler (_newrot);
