@@ -140,9 +140,7 @@ namespace Elreno.Adrotator
             //CHANGE INIT STATUS
             isInit = true;
 
-            string appID = string.Empty;
-
-            appID = "YOUR_VUNGLE_APP_ID";
+            string appID = "YOUR_VUNGLE_APP_ID";
 
 
             Dictionary<string, bool> placementsIDWithCache = new Dictionary<string, bool>
